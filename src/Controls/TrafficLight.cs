@@ -12,6 +12,7 @@ namespace Ralsatra.Theme.Controls
 			// Registered without metadata, so the property starts at its type's default value and
 			// has no change callback.
 			TrafficLightStateProperty = DependencyProperty.Register("TrafficLightState", typeof(TrafficLightState), typeof(TrafficLight));
+			DefaultStyleKeyProperty.OverrideMetadata(typeof(TrafficLight), new FrameworkPropertyMetadata(typeof(TrafficLight)));
 		}
 
 		#endregion
