@@ -83,11 +83,12 @@ namespace Ralsatra.Theme.Tests
                 }
             }
 
+            const string Component = ";component/";
             Assert.Contains("themes/generic.baml", names);
             foreach (var (item, _, _) in ItemsOfEachKind())
             {
                 var path = item.IconUri.AbsolutePath;
-                Assert.Contains(path.Substring(path.IndexOf(";component/", StringComparison.Ordinal) + 11).ToLowerInvariant(), names);
+                Assert.Contains(path.Substring(path.IndexOf(Component, StringComparison.Ordinal) + Component.Length).ToLowerInvariant(), names);
             }
         }
 
