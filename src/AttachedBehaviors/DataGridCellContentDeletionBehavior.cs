@@ -274,11 +274,11 @@ namespace Ralsatra.Theme.AttachedBehaviors
                 }
                 else
                 {
-                    // If the range ends past the row's cell count, the cell just before StartIndex
-                    // is used. For example, 5 cells and a range of 3 to 7 gives cell 2.
+                    // If the range ends past the row's cell count, the row's last cell is used.
+                    // For example, 5 cells and a range of 3 to 7 gives cell 4.
                     if (lastSelectedCellRange.ColumnRange.EndIndex > row.Cells.Count - 1)
                     {
-                        return row.Cells[lastSelectedCellRange.ColumnRange.StartIndex - 1];
+                        return row.Cells[row.Cells.Count - 1];
                     }
                     else
                     {
@@ -320,7 +320,7 @@ namespace Ralsatra.Theme.AttachedBehaviors
                         lastSelectedCellRange = this.AssociatedObject.SelectedCellRanges[this.AssociatedObject.SelectedCellRanges.Count - 1];
                     }
                 }
-                else
+                else if (this.AssociatedObject.SelectedCellRanges.Count == 1)
                 {
                     lastSelectedCellRange = this.AssociatedObject.SelectedCellRanges[0];
                 }

@@ -150,7 +150,7 @@ namespace Ralsatra.Theme.AttachedBehaviors
                         else if (this.AssociatedObject.Items.IndexOf(currentRow) != this.AssociatedObject.Items.Count - 1)
                         {
                             this.AssociatedObject.CurrentItem = this.AssociatedObject.Items[this.AssociatedObject.Items.IndexOf(currentRow) + 1];
-                            this.AssociatedObject.CurrentColumn = this.AssociatedObject.VisibleColumns[this.FirstColumnIndex];
+                            this.AssociatedObject.CurrentColumn = this.AssociatedObject.Columns[this.FirstColumnIndex];
                             e.Handled = true;
                         }
                         // On the last cell of the last row, e is not handled, so the grid's own

@@ -204,6 +204,7 @@ namespace Ralsatra.Theme.AttachedBehaviors
 				}
 
 				this.scroller.UnRegister();
+				this.scrollContentPresenter.AdornerLayer.Remove(this.selectionAdorner);
 			}
 		}
 
@@ -527,11 +528,11 @@ namespace Ralsatra.Theme.AttachedBehaviors
 					double[] horizontalBorders = new double[] { this.GetSelectionArea().Left + 0.5, this.GetSelectionArea().Right + 0.5 };
 					double[] verticalBorders = new double[] { this.GetSelectionArea().Top + 0.5, this.GetSelectionArea().Bottom + 0.5 };
 					drawingContext.PushGuidelineSet(new GuidelineSet(horizontalBorders, verticalBorders));
-					Brush brush = Brushes.Transparent.Clone();
+					Brush brush = SystemColors.HighlightBrush.Clone();
 					brush.Opacity = 0.4;
 					drawingContext.DrawRectangle(
 						brush,
-						new Pen(Brushes.Transparent, 1),
+						new Pen(SystemColors.HighlightBrush, 1),
 						this.GetSelectionArea());
 				}
 			}

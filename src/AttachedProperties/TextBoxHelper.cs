@@ -112,6 +112,10 @@ namespace Ralsatra.Theme.AttachedProperties
         private static void OnComputeTextFittingChanged(DependencyObject obj, DependencyPropertyChangedEventArgs e)
         {
             TextBox textBox = obj as TextBox;
+            if (textBox == null)
+            {
+                return;
+            }
 
             // The callback runs only when the value actually changes. Handlers are therefore added
             // once per switch to true and removed once per switch back to false, and never

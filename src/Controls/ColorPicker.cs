@@ -46,14 +46,19 @@ namespace Ralsatra.Theme.Controls
             SelectedColorProperty =
                 DependencyProperty.Register("SelectedColor", typeof(object), typeof(ColorPicker),
                     new FrameworkPropertyMetadata(Colors.Black, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, OnSelectedColorPropertyChanged));
-            // The default list is created once in static metadata, so every picker without its own
-            // list shares it. Changing it affects them all.
+            // Each picker's constructor sets its own copy of the default list, so changing one
+            // picker's list leaves the others alone.
             AvailableColorsProperty =
                 DependencyProperty.Register("AvailableColors", typeof(IList<Color>), typeof(ColorPicker), new UIPropertyMetadata(CreateDefaultColors()));
 
             // Direct routing raises the event only on this picker; it does not bubble.
             SelectedColorChangedEvent = EventManager.RegisterRoutedEvent("SelectedColorChanged", RoutingStrategy.Direct, typeof(RoutedEventHandler), typeof(ColorPicker));
             DefaultStyleKeyProperty.OverrideMetadata(typeof(ColorPicker), new FrameworkPropertyMetadata(typeof(ColorPicker)));
+        }
+
+        public ColorPicker()
+        {
+            SetCurrentValue(AvailableColorsProperty, CreateDefaultColors());
         }
 
         public override void OnApplyTemplate()
@@ -105,8 +110,11 @@ namespace Ralsatra.Theme.Controls
 
         private void Popup_Closed(object sender, EventArgs e)
         {
-            // Keeps the toggle in step when the popup closes by itself.
+            // Keeps the toggle in step when the popup closes by itself, and stops listening to the
+            // palette, so a popup dismissed without a choice leaves no handlers behind.
             _toggle.IsChecked = false;
+            _palette.SelectionChanged -= Palette_SelectedColorChanged;
+            _palette.SelectionMaintained -= Palette_SelectionMaintained;
         }
 
         private void Popup_Opened(object sender, EventArgs e)

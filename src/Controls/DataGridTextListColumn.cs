@@ -22,7 +22,7 @@ namespace Ralsatra.Theme.Controls
         /// </summary>
         public static readonly DependencyProperty HeaderCaptionListProperty = DependencyProperty.Register(
             nameof(HeaderCaptionList),
-            typeof(List<object>),
+            typeof(IList<object>),
             typeof(DataGridTextListColumn),
             new PropertyMetadata(OnHeaderCaptionListChanged));
 
@@ -95,8 +95,6 @@ namespace Ralsatra.Theme.Controls
             Justification = "HE: This property must be set from the ResultTableDataGrid.")]
         public IList<object> HeaderCaptionList
         {
-            // The property is registered with type List<object>, so a value that is some other
-            // IList<object> is not valid for SetValue.
             get { return (IList<object>)GetValue(HeaderCaptionListProperty); }
             set { SetValue(HeaderCaptionListProperty, value); }
         }

@@ -50,9 +50,8 @@ namespace Ralsatra.Theme.Controls
         /// <param name="property">The binding target property.</param>
         internal void ApplyBinding(DependencyObject target, DependencyProperty property)
         {
-            // A Binding of some other BindingBase type, such as a MultiBinding, makes this cast
-            // throw.
-            var binding = (Binding)this.Binding;
+            // Any BindingBase, such as a MultiBinding, is applied as it is.
+            var binding = this.Binding;
 
             if (binding == null)
             {

@@ -73,9 +73,12 @@ namespace Ralsatra.Theme.Controls
         {
             var owner = d as FormattedTextElement;
 
-            // A null Text leaves the previous formattedText in place, so clearing Text keeps
-            // drawing the old text rather than falling back to the default rendering.
-            if (owner != null && e.NewValue != null)
+            // A null Text drops the previous formattedText, so the default rendering is used.
+            if (owner != null && e.NewValue == null)
+            {
+                owner.formattedText = null;
+            }
+            else if (owner != null)
             {
                 // The RTF is parsed with the current UI culture; the result is cast to
                 // FlowDocument without a check, so the converter must return one.

@@ -75,8 +75,8 @@ namespace Ralsatra.Theme.Converters
             {
                 // The untouched input is used, so neither the Root wrapper nor the ampersand
                 // substitution reaches the text. CDATA keeps characters such as "<" as literal
-                // text.
-                markup = sourceString;
+                // text. A null source gives an empty paragraph.
+                markup = sourceString ?? string.Empty;
                 var workDoc = new XDocument();
                 var workElement = new XElement(nameSpace + "Section", new XAttribute(XNamespace.Xmlns + "x", XamlNameSpace),
                                                new XElement(nameSpace + "Paragraph", new XCData(markup)));

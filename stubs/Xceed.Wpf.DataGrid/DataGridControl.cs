@@ -27,6 +27,8 @@ namespace Xceed.Wpf.DataGrid
 
         public DataGridContext CurrentContext { get; }
 
+        public IList<ColumnBase> Columns { get; } = new List<ColumnBase>();
+
         public IList<ColumnBase> VisibleColumns { get; } = new List<ColumnBase>();
 
         public bool IsBeingEdited { get; set; }
