@@ -45,8 +45,8 @@ namespace Ralsatra.Theme.AttachedBehaviors
 		/// <summary>
 		/// Drag anchor in presenter coordinates, taken at the press and never moved by scrolling.
 		/// </summary>
-		private Point latestPoint;
-		private Point latestFinalPoint;
+		private Point startPoint;
+		private Point endPoint;
 		private SelectionAdorner selectionAdorner;
 		private AutoScroller scroller;
 
@@ -261,8 +261,8 @@ namespace Ralsatra.Theme.AttachedBehaviors
 		{
 			if (this.captureStarted)
 			{
-				this.latestFinalPoint = e.GetPosition(this.scrollContentPresenter);
-				this.scroller.Update(this.latestFinalPoint);
+				this.endPoint = e.GetPosition(this.scrollContentPresenter);
+				this.scroller.Update(this.endPoint);
 
 				this.UpdateSelection();
 			}
@@ -350,8 +350,8 @@ namespace Ralsatra.Theme.AttachedBehaviors
 		private void StartSelection(Point location)
 		{
 			this.AssociatedObject.Focus();
-			this.latestPoint = location;
-			this.latestFinalPoint = location;
+			this.startPoint = location;
+			this.endPoint = location;
 
 			if ((Keyboard.Modifiers & ModifierKeys.Control) == 0 && (Keyboard.Modifiers & ModifierKeys.Shift) == 0)
 			{
@@ -371,22 +371,22 @@ namespace Ralsatra.Theme.AttachedBehaviors
 			// The anchor was stored before any scrolling; subtracting the accumulated offset keeps
 			// it on the same content. Example: anchor (10, 50) after scrolling down 60 px becomes
 			// (10, -10), above the visible area.
-			Point currentStartPoint = this.scroller.TranslatePoint(this.latestPoint);
+			Point currentStartPoint = this.scroller.TranslatePoint(this.startPoint);
 
 			// Now, get the containing rectangle
-			double x = Math.Min(currentStartPoint.X, this.latestFinalPoint.X);
-			double y = Math.Min(currentStartPoint.Y, this.latestFinalPoint.Y);
-			double width = Math.Abs(this.latestFinalPoint.X - currentStartPoint.X);
-			double height = Math.Abs(this.latestFinalPoint.Y - currentStartPoint.Y);
+			double x = Math.Min(currentStartPoint.X, this.endPoint.X);
+			double y = Math.Min(currentStartPoint.Y, this.endPoint.Y);
+			double width = Math.Abs(this.endPoint.X - currentStartPoint.X);
+			double height = Math.Abs(this.endPoint.Y - currentStartPoint.Y);
 			Rect tempRect = new Rect(x, y, width, height);
 
 			this.selectionAdorner.SetSelectionArea(tempRect);
 
 			// Cells are measured relative to the grid, so the rectangle is moved from presenter to
 			// grid coordinates before hit testing.
-			Point items = this.scrollContentPresenter.TranslatePoint(tempRect.TopLeft, this.AssociatedObject);
-			Point selected = this.scrollContentPresenter.TranslatePoint(tempRect.BottomRight, this.AssociatedObject);
-			this.UpdateSelection(new Rect(items, selected));
+			Point topLeft = this.scrollContentPresenter.TranslatePoint(tempRect.TopLeft, this.AssociatedObject);
+			Point bottomRight = this.scrollContentPresenter.TranslatePoint(tempRect.BottomRight, this.AssociatedObject);
+			this.UpdateSelection(new Rect(topLeft, bottomRight));
 		}
 
 		/// <summary>
@@ -406,9 +406,9 @@ namespace Ralsatra.Theme.AttachedBehaviors
 				{
 					for (int cIndex = 0; cIndex < row.Cells.Count; cIndex++)
 					{
-						Cell icell = row.Cells[cIndex];
-						Point relativeLocation = icell.TranslatePoint(new Point(0, 0), this.AssociatedObject);
-						Rect cellRect = new Rect(relativeLocation.X, relativeLocation.Y, icell.ActualWidth, icell.ActualHeight);
+						Cell cell = row.Cells[cIndex];
+						Point relativeLocation = cell.TranslatePoint(new Point(0, 0), this.AssociatedObject);
+						Rect cellRect = new Rect(relativeLocation.X, relativeLocation.Y, cell.ActualWidth, cell.ActualHeight);
 
 						if (cellRect.IntersectsWith(area))
 						{
@@ -575,7 +575,7 @@ namespace Ralsatra.Theme.AttachedBehaviors
 
 				this.scrollViewer.ScrollChanged += this.OnScrollChanged;
 				this.scrollContentPresenter = FindChild<ScrollContentPresenter>(this.scrollViewer);
-				this.scrollTimer.Tick += (d, e) => this.PreformScroll();
+				this.scrollTimer.Tick += (d, e) => this.PerformScroll();
 				this.scrollTimer.Interval = TimeSpan.FromMilliseconds(GetRepeatRate());
 			}
 
@@ -657,7 +657,7 @@ namespace Ralsatra.Theme.AttachedBehaviors
 				// too would scroll twice per interval.
 				if (!this.scrollTimer.IsEnabled)
 				{
-					this.PreformScroll();
+					this.PerformScroll();
 				}
 			}
 
@@ -731,37 +731,37 @@ namespace Ralsatra.Theme.AttachedBehaviors
 				}
 			}
 
-			private void PreformScroll()
+			private void PerformScroll()
 			{
-				bool find = false;
+				bool scrolled = false;
 				// Horizontal and vertical checks are independent, so a pointer past a corner
 				// scrolls diagonally. A pointer exactly on the right or bottom edge does not
 				// scroll.
 				if (this.mousePoint.X > this.scrollContentPresenter.ActualWidth)
 				{
 					this.scrollViewer.LineRight();
-					find = true;
+					scrolled = true;
 				}
 				else if (this.mousePoint.X < 0)
 				{
 					this.scrollViewer.LineLeft();
-					find = true;
+					scrolled = true;
 				}
 
 				if (this.mousePoint.Y > this.scrollContentPresenter.ActualHeight)
 				{
 					this.scrollViewer.LineDown();
-					find = true;
+					scrolled = true;
 				}
 				else if (this.mousePoint.Y < 0)
 				{
 					this.scrollViewer.LineUp();
-					find = true;
+					scrolled = true;
 				}
 
 				// The timer keeps running only while the pointer is outside, which keeps scrolling
 				// when the mouse stops; it stops once the pointer is back inside.
-				this.scrollTimer.IsEnabled = find;
+				this.scrollTimer.IsEnabled = scrolled;
 			}
 		}
 	}
