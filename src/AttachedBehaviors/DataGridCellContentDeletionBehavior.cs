@@ -112,11 +112,9 @@ namespace Ralsatra.Theme.AttachedBehaviors
                                     }
                                 }
                             }
-                            var selectionCellRange = GetLastSelectionCellRange();
-
                             // The returned range is the same one passed in; the call is made for
                             // its side effect of clearing the cell.
-                            selectionCellRange = FindLastSelectedCellInSelectedCellRange(e, selectionCellRange);
+                            FindLastSelectedCellInSelectedCellRange(e, GetLastSelectionCellRange());
                         }
                     }
                     break;
@@ -258,8 +256,6 @@ namespace Ralsatra.Theme.AttachedBehaviors
         /// <returns>The last selected cell, or null if its row has no container</returns>
         public Cell GetLastSelectedCell(SelectionCellRange lastSelectedCellRange)
         {
-            var itemIndexRange = lastSelectedCellRange.ItemRange;
-            var columnIndexRange = lastSelectedCellRange.ColumnRange;
             // ItemRange.EndIndex is used as an index into Items, so it must lie within the item
             // count.
             var row = this.AssociatedObject.GetContainerFromItem(this.AssociatedObject.Items[lastSelectedCellRange.ItemRange.EndIndex]) as DataRow;
