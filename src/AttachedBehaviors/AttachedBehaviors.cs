@@ -32,33 +32,33 @@ namespace Ralsatra.Theme.AttachedBehaviors
         /// <summary>
         ///     Sets the IsActive attached property.
         /// </summary>
-        /// <param name="textBox">The PasswordBox the property is attached to.</param>
+        /// <param name="passwordBox">The PasswordBox the property is attached to.</param>
         /// <param name="isActive">The desired value.</param>
         [SuppressMessage(
             "Microsoft.Design",
             "CA1011",
             Justification = "RB: In this case it is necessary to require the more derived type to avoid accidental usage of this attached behavior on another class.")]
-        public static void SetIsActive(PasswordBox textBox, bool isActive)
+        public static void SetIsActive(PasswordBox passwordBox, bool isActive)
         {
             // The property may only be set on a non-null PasswordBox.
-            Utility.ParameterValidation.CheckNotNull(textBox);
-            textBox.SetValue(IsActiveProperty, isActive);
+            Utility.ParameterValidation.CheckNotNull(passwordBox);
+            passwordBox.SetValue(IsActiveProperty, isActive);
         }
 
         /// <summary>
         ///     Gets the IsActive attached property.
         /// </summary>
-        /// <param name="textBox">The PasswordBox the property is attached to.</param>
+        /// <param name="passwordBox">The PasswordBox the property is attached to.</param>
         /// <returns>The value.</returns>
         [SuppressMessage(
             "Microsoft.Design",
             "CA1011",
             Justification = "RB: In this case it is necessary to require the more derived type to avoid accidental usage of this attached behavior on another class.")]
-        public static bool GetIsActive(PasswordBox textBox)
+        public static bool GetIsActive(PasswordBox passwordBox)
         {
             // The property may only be read from a non-null PasswordBox.
-            Utility.ParameterValidation.CheckNotNull(textBox);
-            return (bool)textBox.GetValue(IsActiveProperty);
+            Utility.ParameterValidation.CheckNotNull(passwordBox);
+            return (bool)passwordBox.GetValue(IsActiveProperty);
         }
 
         /// <summary>
@@ -67,14 +67,14 @@ namespace Ralsatra.Theme.AttachedBehaviors
         /// </summary>
         private static void IsActivePropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-            if (d is PasswordBox textBox)
+            if (d is PasswordBox passwordBox)
             {
                 var isActive = (bool)e.NewValue;
                 if (isActive)
                 {
                     // The callback runs only when the value actually changes. Each false-to-true
                     // change adds one new instance and its own GotFocus handler.
-                    Interaction.GetBehaviors(textBox).Add(new SelectAllPasswordBoxBehavior());
+                    Interaction.GetBehaviors(passwordBox).Add(new SelectAllPasswordBoxBehavior());
                 }
                 else
                 {
@@ -82,10 +82,10 @@ namespace Ralsatra.Theme.AttachedBehaviors
                     // because removing items from the collection while it is being enumerated
                     // would fail. The exact type check leaves derived behaviors attached. Every
                     // instance is removed, so a box that got several instances ends up with none.
-                    var behaviors = Interaction.GetBehaviors(textBox).Where(behavior => behavior.GetType() == typeof(SelectAllPasswordBoxBehavior)).ToList();
+                    var behaviors = Interaction.GetBehaviors(passwordBox).Where(behavior => behavior.GetType() == typeof(SelectAllPasswordBoxBehavior)).ToList();
                     foreach (var behavior in behaviors)
                     {
-                        Interaction.GetBehaviors(textBox).Remove(behavior);
+                        Interaction.GetBehaviors(passwordBox).Remove(behavior);
                     }
                 }
             }
@@ -96,17 +96,17 @@ namespace Ralsatra.Theme.AttachedBehaviors
         {
             base.OnAttached();
             // The GotFocus subscription lasts until the behavior is detached.
-            AssociatedObject.GotFocus += TextBox_GotFocus;
+            AssociatedObject.GotFocus += PasswordBox_GotFocus;
         }
 
         /// <inheritdoc/>
         protected override void OnDetaching()
         {
             base.OnDetaching();
-            AssociatedObject.GotFocus -= TextBox_GotFocus;
+            AssociatedObject.GotFocus -= PasswordBox_GotFocus;
         }
 
-        private void TextBox_GotFocus(object sender, RoutedEventArgs e)
+        private void PasswordBox_GotFocus(object sender, RoutedEventArgs e)
         {
             // Text is selected only when focus did not come from a plain left click. If the left
             // button is down with neither the right nor the middle button, the caret stays where
@@ -376,17 +376,17 @@ namespace Ralsatra.Theme.AttachedBehaviors
         {
             base.OnAttached();
             // SelectionChanged also fires for changes made in code, so the list follows those too.
-            AssociatedObject.SelectionChanged += AssociatedMultiSelector_SelectionChanged;
+            AssociatedObject.SelectionChanged += AssociatedListBox_SelectionChanged;
         }
 
         /// <inheritdoc/>
         protected override void OnDetaching()
         {
             base.OnDetaching();
-            AssociatedObject.SelectionChanged -= AssociatedMultiSelector_SelectionChanged;
+            AssociatedObject.SelectionChanged -= AssociatedListBox_SelectionChanged;
         }
 
-        private void AssociatedMultiSelector_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        private void AssociatedListBox_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             if (SelectedItems != null)
             {

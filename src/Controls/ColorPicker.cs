@@ -113,7 +113,7 @@ namespace Ralsatra.Theme.Controls
             // Keeps the toggle in step when the popup closes by itself, and stops listening to the
             // palette, so a popup dismissed without a choice leaves no handlers behind.
             _toggle.IsChecked = false;
-            _palette.SelectionChanged -= Palette_SelectedColorChanged;
+            _palette.SelectionChanged -= Palette_SelectionChanged;
             _palette.SelectionMaintained -= Palette_SelectionMaintained;
         }
 
@@ -121,7 +121,7 @@ namespace Ralsatra.Theme.Controls
         {
             // The palette is listened to only after the popup opens, so selections made while it
             // is closed are ignored.
-            _palette.SelectionChanged += Palette_SelectedColorChanged;
+            _palette.SelectionChanged += Palette_SelectionChanged;
             _palette.SelectionMaintained += Palette_SelectionMaintained;
         }
 
@@ -131,14 +131,14 @@ namespace Ralsatra.Theme.Controls
             _palette.SelectionMaintained -= Palette_SelectionMaintained;
             // Both handlers are removed, so only the first palette reaction after opening is acted
             // on.
-            _palette.SelectionChanged -= Palette_SelectedColorChanged;
+            _palette.SelectionChanged -= Palette_SelectionChanged;
             _popup.IsOpen = false;
         }
 
-        private void Palette_SelectedColorChanged(object sender, SelectionChangedEventArgs e)
+        private void Palette_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             _palette.SelectionMaintained -= Palette_SelectionMaintained;
-            _palette.SelectionChanged -= Palette_SelectedColorChanged;
+            _palette.SelectionChanged -= Palette_SelectionChanged;
             // AddedItems is empty when the selection is cleared; SelectedColor then stays
             // unchanged, but the popup still closes and the event is still raised.
             if (e.AddedItems.Count > 0
