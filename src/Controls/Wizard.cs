@@ -38,7 +38,7 @@ namespace Ralsatra.Theme.Controls
 		/// </summary>
 		public object SelectedPage
 		{
-			get { return (object)GetValue(SelectedPageProperty); }
+			get { return GetValue(SelectedPageProperty); }
 			set { SetValue(SelectedPageProperty, value); }
 		}
 

@@ -37,15 +37,15 @@ namespace Ralsatra.Theme.Converters
                     continue;
                 }
  
-                var next = run.Text.Length;
-                ftext.SetFontFamily(run.FontFamily, index, next);
-                ftext.SetFontStyle(run.FontStyle, index, next);
-                ftext.SetFontWeight(run.FontWeight, index, next);
-                ftext.SetFontSize(run.FontSize, index, next);
-                ftext.SetForegroundBrush(run.Foreground, index, next);
-                ftext.SetFontStretch(run.FontStretch, index, next);
-                ftext.SetTextDecorations(run.TextDecorations, index, next);
-                index += next;
+                var length = run.Text.Length;
+                ftext.SetFontFamily(run.FontFamily, index, length);
+                ftext.SetFontStyle(run.FontStyle, index, length);
+                ftext.SetFontWeight(run.FontWeight, index, length);
+                ftext.SetFontSize(run.FontSize, index, length);
+                ftext.SetForegroundBrush(run.Foreground, index, length);
+                ftext.SetFontStretch(run.FontStretch, index, length);
+                ftext.SetTextDecorations(run.TextDecorations, index, length);
+                index += length;
             }
 
             return ftext;

@@ -31,7 +31,7 @@ namespace Ralsatra.Theme.Converters
             */
 
             var sourceString = (string)value;
-            var markup = (string)value;
+            var markup = sourceString;
             var flowDocument = (FlowDocument)parameter;
 
             // A document passed as the converter parameter is filled in place and returned.
@@ -41,7 +41,7 @@ namespace Ralsatra.Theme.Converters
             // held.
             var range = new TextRange(flowDocument.ContentStart, flowDocument.ContentEnd);
 
-            var nameSpace = (XNamespace)"http://schemas.microsoft.com/winfx/2006/xaml/presentation";
+            var nameSpace = (XNamespace)XamlNameSpace;
             markup = RootBeginTag + markup + RootEndTag;
 
             try

@@ -126,14 +126,14 @@ namespace Ralsatra.Theme.Utility
             }
             // Any subclass passes this test, so an InfoMessageItem and an ErrorMessageItem holding
             // message ID 42 compare equal.
-            MessageItem type = obj as MessageItem;
-            if (type == null)
+            MessageItem otherMessageItem = obj as MessageItem;
+            if (otherMessageItem == null)
             {
                 return false;
             }
             // String == compares contents ordinally, so "42" equals "42" even when the strings are
             // separate instances.
-            return this.ItemId == type.ItemId;
+            return this.ItemId == otherMessageItem.ItemId;
         }
 
         /// <summary>
